@@ -52,7 +52,7 @@ public class Controller : MonoBehaviour
 
     void Update ()
     {
-        if(gController.gameStatu == GameController.GameStatu.Initialize)
+        if(gController.gameStatu == GameController.GameStatu.Go)
         {
             PCControl();
         }
@@ -173,7 +173,7 @@ public class Controller : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (gController.gameStatu == GameController.GameStatu.Initialize)
+        if (gController.gameStatu == GameController.GameStatu.Go)
         {
             // Lateral moves run at 8 units per second and are clamped so they never overshoot
             // finalX. A two-unit lane change takes 0.25 s.
@@ -239,7 +239,7 @@ public class Controller : MonoBehaviour
         trick = false;
 
         // The drive animation and trick bonus are skipped if the rider died during the trick.
-        if(gController.gameStatu == GameController.GameStatu.Initialize)
+        if(gController.gameStatu == GameController.GameStatu.Go)
         {
             PlayAnim("drive");
             gController.TrickCompleted();
