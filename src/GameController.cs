@@ -760,9 +760,9 @@ public class GameController : MonoBehaviour {
 						PlayerPrefs.SetInt ("t" + i, 1);
 						PlayerPrefs.Save ();
 					if(i == 10)
-							screens [3].transform.GetChild(4).GetChild(4).transform.GetChild(5).GetComponent<Animator>().Play ("drive_trick_10");
+							screens [3].transform.GetChild(4).GetChild(5).transform.GetChild(5).GetComponent<Animator>().Play ("drive_trick_10");
 						else
-						screens [3].transform.GetChild(4).GetChild(4).transform.GetChild(5).GetComponent<Animator>().Play ("drive_trick_"+i);
+						screens [3].transform.GetChild(4).GetChild(5).transform.GetChild(5).GetComponent<Animator>().Play ("drive_trick_0"+i);
 						break;
 					}
 				}
