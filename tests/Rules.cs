@@ -55,6 +55,13 @@ public class Rules
     }
 
     [Fact]
+    public void OfflineNoBannerNorInterstitialIsShown()
+    {
+        var lines = Play("", "net off", "seed 16", "click TapToPlayBtn", "wait 9", "click MenuBtn", "wait 0.1");
+        Assert.Equal(new[] { "Banner YOUR_ADMOB_BANNER_UNIT_ID shown" }, lines.Where(l => l.EndsWith(" shown")));
+    }
+
+    [Fact]
     public void SkippingAMissionCosts2500AndNeedsThem()
     {
         var lines = Play(Opened + "money=2499\n", "click MissionsBtn", "click MissionUnlockBtn 1", "click MissionsYesBtn", "show Prompt/Text", "prefs");
