@@ -418,15 +418,16 @@ namespace UnityEngine
             foreach (var box in Object.FindObjectsOfType<BoxCollider>())
             {
                 float enter = 0, exit = float.MaxValue;
+                Vector3 min = box.min, max = box.max;
                 for (int axis = 0; axis < 3; axis++)
                 {
                     float origin = ray.origin[axis], direction = ray.direction[axis];
                     if (Math.Abs(direction) < 1E-06f)
                     {
-                        if (origin < box.min[axis] || origin > box.max[axis]) exit = -1;
+                        if (origin < min[axis] || origin > max[axis]) exit = -1;
                         continue;
                     }
-                    float a = (box.min[axis] - origin) / direction, b = (box.max[axis] - origin) / direction;
+                    float a = (min[axis] - origin) / direction, b = (max[axis] - origin) / direction;
                     enter = Math.Max(enter, Math.Min(a, b));
                     exit = Math.Min(exit, Math.Max(a, b));
                 }
@@ -456,14 +457,14 @@ namespace UnityEngine
                 var contacts = new HashSet<Collider>();
                 foreach (var box in boxes.Where(b => b.gameObject != body.gameObject && b.gameObject.activeInHierarchy))
                 {
-                    var overlap = new Vector3();
+                    Vector3 ownMin = own.min, ownMax = own.max, boxMin = box.min, boxMax = box.max, overlap = new Vector3();
                     for (int axis = 0; axis < 3; axis++)
-                        overlap[axis] = Math.Min(own.max[axis] - box.min[axis], box.max[axis] - own.min[axis]);
+                        overlap[axis] = Math.Min(ownMax[axis] - boxMin[axis], boxMax[axis] - ownMin[axis]);
                     if (overlap.x < -0.01f || overlap.y < -0.01f || overlap.z < -0.01f) continue;
                     contacts.Add(box);
                     int shallowest = overlap.x < overlap.y ? (overlap.x < overlap.z ? 0 : 2) : (overlap.y < overlap.z ? 1 : 2);
                     if (box.isTrigger || own.isTrigger || overlap[shallowest] <= 0) continue;
-                    float side = own.min[shallowest] + own.max[shallowest] < box.min[shallowest] + box.max[shallowest] ? -1 : 1;
+                    float side = ownMin[shallowest] + ownMax[shallowest] < boxMin[shallowest] + boxMax[shallowest] ? -1 : 1;
                     var position = body.position;
                     position[shallowest] += side * overlap[shallowest];
                     body.position = position;
