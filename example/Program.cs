@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -58,7 +57,7 @@ static class Program
         }
     }
 
-    /// <summary>Calls the handler of the button on the screen, as the button's click would.</summary>
+    /// <summary>Sends the button's handler to the scene's Menu or GameController, as its click would.</summary>
     static void Click(string handler, int slot)
     {
         var button = UnityEngine.Object.FindObjectsOfType<HostButton>()
@@ -68,17 +67,7 @@ static class Program
             Console.WriteLine(handler + ": no such button on the screen");
             return;
         }
-        var camera = Camera.main.gameObject;
-        var target = (MonoBehaviour)camera.GetComponent<Menu>() ?? camera.GetComponent<GameController>();
-        var method = target.GetType().GetMethod(handler);
-        try
-        {
-            method.Invoke(target, method.GetParameters().Length == 0 ? null : new object[] { button });
-        }
-        catch (TargetInvocationException e)
-        {
-            Console.WriteLine(e.InnerException);
-        }
+        Engine.Send(Camera.main.gameObject, handler, button);
         Engine.Frame();
     }
 

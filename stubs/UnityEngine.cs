@@ -583,7 +583,7 @@ namespace UnityEngine
                 coroutines.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
-        internal static void Send(GameObject target, string message, object argument)
+        public static void Send(GameObject target, string message, object argument)
         {
             foreach (var script in target.components.OfType<MonoBehaviour>().ToList()) Call(script, message, argument);
         }
