@@ -29,9 +29,10 @@ namespace UnityEngine
                 for (var type = component.GetType(); type != null; type = type.BaseType)
                     foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (field.GetValue(component) is Object value && map.TryGetValue(value, out var mapped))
+                        var value = field.GetValue(component);
+                        if (value is Object obj && map.TryGetValue(obj, out var mapped))
                             field.SetValue(component, mapped);
-                        else if (field.GetValue(component) is Object[] array && field.FieldType.GetElementType().IsSubclassOf(typeof(Object)))
+                        else if (value is Object[] array)
                         {
                             var items = (Object[])array.Clone();
                             for (int i = 0; i < items.Length; i++)
