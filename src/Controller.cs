@@ -96,9 +96,9 @@ public class Controller : MonoBehaviour
 
                 if (slideSide(currentSlide) == 1)
                 {
-                    // Lanes sit at -2, 0 and 2. The body's current x gates the shift, so a swipe
-                    // made mid-move can still add 2 to finalX while the rider is below 2.
-                    if (rb.position.x < 2)
+                    // Lanes sit at -2, 0 and 2. The target lane gates the shift, so a swipe made
+                    // mid-move cannot take finalX past the outer lanes.
+                    if (finalX < 2)
                     {
                         finalX = finalX + 2;
                     }
@@ -109,7 +109,7 @@ public class Controller : MonoBehaviour
 
                 else if (slideSide(currentSlide) == 2)
                 {
-                    if (rb.position.x > -2)
+                    if (finalX > -2)
                     {
                         finalX = finalX - 2;
                     }
@@ -359,6 +359,12 @@ public class Controller : MonoBehaviour
 
     void Die()
     {
+        // A rider who is not riding has already died, so a later hit plays no second death.
+        if (gController.gameStatu != GameController.GameStatu.Go)
+        {
+            return;
+        }
+
         // Changing the status first stops input, steering and the trick completion in any trick
         // timer still running.
         gController.gameStatu = GameController.GameStatu.Continue;

@@ -72,6 +72,7 @@ public class GameController : MonoBehaviour {
 	int useDrum;
 
 	int coinCount;
+	int savedCoinCount;
 	int magnetCount;
 	int x2coinCount;
 	int trickCount;
@@ -693,8 +694,9 @@ public class GameController : MonoBehaviour {
 
 	public void ShowContinue(){
 		// GOLD KAYDETME
-		PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + coinCount);
+		PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + coinCount - savedCoinCount);
 		PlayerPrefs.Save ();
+		savedCoinCount = coinCount;
 
 		screens [0].transform.GetChild (11).gameObject.SetActive (false);
 		OpenScreen (1);
@@ -808,8 +810,8 @@ public class GameController : MonoBehaviour {
 			if (useDrum != 0) {
 				useDrumCount++;
 				if (useDrumCount >= useDrum) {
-					if (PlayerPrefs.GetInt ("usedrum" + useDrumCount) == 0) {
-						PlayerPrefs.SetInt ("usedrum" + useDrumCount, 1);
+					if (PlayerPrefs.GetInt ("usedrum" + useDrum) == 0) {
+						PlayerPrefs.SetInt ("usedrum" + useDrum, 1);
 						PlayerPrefs.Save ();
 						useDrum = 0;
 						useDrumCount = 0;

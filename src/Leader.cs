@@ -21,16 +21,20 @@ public class Leader : MonoBehaviour {
     }
     public void SignIn() {
         if (logined) {
+#if UNITY_ANDROID || UNITY_EDITOR
             PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
+#endif
         } else {
 #if UNITY_ANDROID || UNITY_EDITOR
             PlayGamesPlatform.Activate();
 #endif
             Social.localUser.Authenticate((bool success) => {
                 logined = success;
+#if UNITY_ANDROID || UNITY_EDITOR
                 if (logined) {
                     PlayGamesPlatform.Instance.ShowLeaderboardUI("LEADERBOARD_ID_PLACEHOLDER");
                 }
+#endif
             });
         }
     }

@@ -1001,7 +1001,7 @@ public class Menu : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("money") >= 2500)
         {
-            if (!string.IsNullOrEmpty(btnName))
+            if (!string.IsNullOrEmpty(btnName) && btnName != "-")
             {
                 PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - 2500);
                 PlayerPrefs.SetInt(btnName, 2);

@@ -23,7 +23,7 @@ public class GameJobs
     [Fact]
     public void G2_SwipesChangeLaneJumpAndPlayATrick()
     {
-        var lines = Play(Opened + Retired(1), "seed 26", "click TapToPlayBtn", "wait 0.3", "swipe right", "wait 0.3", "show motorbike(Clone)",
+        var lines = Play(Opened + Retired(1), "seed 26", "click TapToPlayBtn", "wait 0.3", "swipe right", "swipe right", "wait 0.2", "show motorbike(Clone)",
             "swipe left", "wait 0.4", "show motorbike(Clone)", "swipe up", "wait 0.1", "show motorbike(Clone)", "wait 1",
             "swipe down", "wait 0.1", "show motorbike(Clone)", "show HUD/Coins", "wait 1.7", "show HUD/Coins", "show TrickCompleted", "prefs");
         var bike = Bike(lines);
@@ -68,7 +68,7 @@ public class GameJobs
     public void G5_ContinuePaysDrumsClearsTheWayAndCountsDown()
     {
         var lines = Play(Opened + Retired(7), "seed 16", "click TapToPlayBtn", "wait 3.7", "click ContinueBtn",
-            "show Platform0/Obstacle", "show Countdown", "wait 1.1", "show Countdown", "wait 2", "show motorbike(Clone)", "wait 0.5", "show motorbike(Clone)", "prefs");
+            "show Platform0/Obstacle", "show Countdown", "wait 1.1", "show Countdown", "wait 2", "show motorbike(Clone)", "wait 0.5", "show motorbike(Clone)", "wait 5", "show Continue/Coins", "prefs");
         Assert.Equal(2, lines.Count(l => l.StartsWith("Platform0/Obstacle")));
         Assert.Contains("Main Camera/Canvas/HUD/Countdown text \"3\"", lines);
         Assert.Contains("Main Camera/Canvas/HUD/Countdown text \"2\"", lines);
@@ -76,6 +76,8 @@ public class GameJobs
         Assert.True(bike[1].z > bike[0].z + 10, string.Join(" ", bike));
         Assert.Contains("getDrum=4", lines);
         Assert.Contains("usedrum1=1", lines);
+        Assert.Contains("Main Camera/Canvas/Continue/Coins text \"15\"", lines);
+        Assert.Contains("money=15", lines);
     }
 
     [Fact]

@@ -77,11 +77,12 @@ public class Rules
     [Fact]
     public void WithFewerThanThreeMissionsLeftTheSlotsShowADash()
     {
-        var lines = Play(Opened + Retired(8) + "motor1=2\n", "click MissionsBtn", "show Missions", "prefs");
+        var lines = Play(Opened + Retired(8) + "motor1=2\nmoney=3000\n", "click MissionsBtn", "show Missions", "click MissionUnlockBtn 2", "click MissionsYesBtn", "prefs");
         Assert.Contains("Canvas/Missions/biker1/Text text \"BUY A BIKER\"", lines);
         Assert.Equal(2, lines.Count(l => l == "Canvas/Missions/-/Text text \"-\""));
         Assert.Contains("m1=null", lines);
         Assert.Contains("m2=null", lines);
+        Assert.Contains("money=3000", lines);
     }
 
     [Fact]
