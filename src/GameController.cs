@@ -107,7 +107,7 @@ public class GameController : MonoBehaviour {
 		magnet = true;
 		// The saved "currentMotor" index picks the bike prefab, so it must stay within the range
 		// of the motors array.
-		currentMotor = Instantiate (motors [PlayerPrefs.GetInt ("currentMotor")], Vector3.zero, Quaternion.identity) as GameObject;
+		currentMotor = Instantiate (motors [PlayerPrefs.GetInt ("currentMotor")], Vector3.zero, Quaternion.identity);
 		motorController = currentMotor.GetComponent<Controller> ();
 		// The camera follow script needs the spawned bike, so this has to run after the
 		// Instantiate above.
@@ -138,7 +138,7 @@ public class GameController : MonoBehaviour {
 		// MUSIC ////
 		bgMusic = GameObject.Find ("BgMusic(Clone)");
 		if (bgMusic == null) {
-			bgMusic = Instantiate (bgMusicPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			bgMusic = Instantiate (bgMusicPrefab, Vector3.zero, Quaternion.identity);
 			DontDestroyOnLoad (bgMusic);
 		} else {
 
@@ -398,7 +398,7 @@ public class GameController : MonoBehaviour {
 
 
 					// UPDATE SCORE
-					GameObject leaderObj = GameObject.Find("LeaderObj") as GameObject;
+					GameObject leaderObj = GameObject.Find("LeaderObj");
 					if (leaderObj != null) {					
 						leaderObj.GetComponent<Leader> ().SaveMyScore();
 					}
@@ -589,7 +589,7 @@ public class GameController : MonoBehaviour {
 
 			// The next piece starts at the "SpawnNext" child of the previous one, so every
 			// platform prefab needs that child.
-			GameObject platform = Instantiate (platforms [randomID], lastPlatform.transform.FindChild ("SpawnNext").transform.position, Quaternion.identity) as GameObject;
+			GameObject platform = Instantiate (platforms [randomID], lastPlatform.transform.FindChild ("SpawnNext").transform.position, Quaternion.identity);
 			platform.name = platform.name.Replace ("(Clone)",string.Empty);
 			int randomNumber = Random.Range (0, 100); // 0-99
 
