@@ -223,11 +223,11 @@ public class Controller : MonoBehaviour
             {
                 // The wait lengths must match the trick clip lengths: 1.667 s for most tricks and
                 // 2 s for trick10. Otherwise the drive animation cuts in early or late.
-                StartCoroutine(WaitForTrickAnim(1.667f / 1));
+                StartCoroutine(WaitForTrickAnim(1.667f));
             }
             else
             {
-                StartCoroutine(WaitForTrickAnim(2 / 1.0f));
+                StartCoroutine(WaitForTrickAnim(2f));
             }
         }
     }
@@ -320,9 +320,6 @@ public class Controller : MonoBehaviour
             }
             else if(col.gameObject.name.Contains("Pf_Train02"))
             {
-                float dot = Vector3.Dot(new Vector3(transform.position.x, 0, 0), new Vector3(col.transform.position.x, 0, 0));
-                dot = Mathf.Round(dot);
-
                 // Pf_Train02 kills only when the rounded lane x differs, so riding along it in its
                 // own lane is survivable.
                 if (Mathf.Round(transform.position.x) != Mathf.Round(col.transform.position.x))
