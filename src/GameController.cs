@@ -581,9 +581,9 @@ public class GameController : MonoBehaviour {
 	void SpawnPlatform(){
 		// The distance is measured only along z, from this object to the last spawned piece. A new
 		// piece is added when that gap shrinks to 25 units or less.
-		float distanceX = Vector3.Distance (new Vector3(0,0,transform.position.z), new Vector3 (0, 0, lastPlatform.transform.position.z));  // uzaklık z uzunlugu 
+		float distanceZ = Vector3.Distance (new Vector3(0,0,transform.position.z), new Vector3 (0, 0, lastPlatform.transform.position.z));  // uzaklık z uzunlugu 
 
-		if (distanceX <= 25) {
+		if (distanceZ <= 25) {
 			// The integer Range excludes its upper bound, so only platforms 0 to 6 are used.
 			int randomID = Random.Range (0, 7);
 
@@ -599,15 +599,15 @@ public class GameController : MonoBehaviour {
 				Transform extra = extras.transform.GetChild (Random.Range (0, extras.childCount));
 				// The integer Range gives 0 to 98. That splits into 31 values for child 0, 30 for
 				// child 1, 20 for child 2, and 18 for the gift slot.
-				int random1to100 = Random.Range (0, 99);
+				int randomExtra = Random.Range (0, 99);
 
-				if (random1to100 >= 0 && random1to100 <= 30) {
+				if (randomExtra >= 0 && randomExtra <= 30) {
 					extra.transform.GetChild (0).gameObject.SetActive (true);
 					Debug.Log (0);
-				} else if (random1to100 >= 31 && random1to100 <= 60) {
+				} else if (randomExtra >= 31 && randomExtra <= 60) {
 					extra.transform.GetChild (1).gameObject.SetActive (true);
 					Debug.Log (1);
-				} else if (random1to100 >= 61 && random1to100 <= 80) {
+				} else if (randomExtra >= 61 && randomExtra <= 80) {
 					extra.transform.GetChild (2).gameObject.SetActive (true);
 					Debug.Log (2);
 				} else {
