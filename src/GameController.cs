@@ -355,9 +355,8 @@ public class GameController : MonoBehaviour {
 			if (magnet) {
 				if (magnetTimer > 0) {
 					magnetTimer -= 1 * Time.deltaTime;
-					// The icon fill shows the remaining time over a 5 second scale. Clamp01 keeps
-					// it full if the power-up lasts longer than 5 seconds.
-					mExtraImg.fillAmount = Mathf.Clamp01 (magnetTimer / 5);
+					// The icon fill shows the share of the power-up's time that is left.
+					mExtraImg.fillAmount = Mathf.Clamp01 (magnetTimer / Constant.MAGNETTIME);
 				} else {
 					magnet = false;
 					magnetTimer = 0;
@@ -368,7 +367,7 @@ public class GameController : MonoBehaviour {
 			if (x2coin) {
 				if (x2CoinTimer > 0) {
 					x2CoinTimer -= 1 * Time.deltaTime;
-					cExtraImg.fillAmount = Mathf.Clamp01 (x2CoinTimer / 5);
+					cExtraImg.fillAmount = Mathf.Clamp01 (x2CoinTimer / Constant.X2COINTIME);
 				} else {
 					x2coin = false;
 					x2CoinTimer = 0;
